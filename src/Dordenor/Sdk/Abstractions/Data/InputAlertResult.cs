@@ -1,0 +1,9 @@
+namespace Dordenor.Sdk.Abstractions.Data
+{
+    public class InputAlertResult
+    {
+        public bool IsOk { get; set; }
+
+        public string InputValue { get; set; }
+    }
+}

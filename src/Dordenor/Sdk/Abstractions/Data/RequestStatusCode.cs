@@ -1,0 +1,10 @@
+namespace Dordenor.Sdk.Abstractions.Data
+{
+    public enum RequestStatusCode
+    {
+        UnknownHostError,
+        SocketError,
+        SocketTimeoutError,
+        UnhandledError
+    }
+}

@@ -1,0 +1,8 @@
+namespace Dordenor.Sdk.Abstractions.Data
+{
+    public enum ToastLength
+    {
+        Short,
+        Long
+    }
+}

@@ -1,0 +1,12 @@
+namespace Dordenor.Sdk.Abstractions.Helpers
+{
+    public enum KeyboardType
+    {
+        Default,
+        Text,
+        Numeric,
+        Email,
+        Telephone,
+        Url
+    }
+}

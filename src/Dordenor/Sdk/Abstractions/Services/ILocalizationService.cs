@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace Dordenor.Sdk.Abstractions.Services
+{
+    public interface ILocalizationService
+    {
+        CultureInfo GetCurrentCultureInfo();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Dordenor.Sdk.Abstractions.Services
+{
+    public interface IScreenDimensionsService
+    {
+        double GetScreenHeightDIu();
+
+        double GetScreenWidthDIu();
+
+        double GetScreenHeightPx();
+
+        double GetScreenWidthPx();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dordenor.Sdk.Abstractions.Services
+{
+    public interface ISystemService
+    {
+        void CloseApp();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dordenor.Sdk.Portable.Services
+{
+    public interface ISqLiteService
+    {
+        string GetDbFilePath(string filename);
+    }
+}
