@@ -41,8 +41,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             }
 
             // An IllegalStateException from Show, for example after the activity has saved its
-            // state, is swallowed. The dialog then never appears and the awaited task may never
-            // complete.
+            // state, fails the awaited task.
             AlertDialogFragment alert = AlertDialogFragment.NewInstance(null);
 
             alert.AlertDialogModel = new AlertDialogModel
@@ -60,9 +59,10 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                 {
                     alert.Show(ft, "dialog");
                 }
-                catch (Java.Lang.IllegalStateException)
+                catch (Java.Lang.IllegalStateException e)
                 {
-                    // If something wrong - just do nothing
+                    // The dialog can't be shown, so the awaited task fails with the exception
+                    taskCompletionSource.TrySetException(e);
                 }
             });
 
@@ -120,9 +120,10 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                 {
                     alert.Show(ft, "dialog");
                 }
-                catch (Java.Lang.IllegalStateException)
+                catch (Java.Lang.IllegalStateException e)
                 {
-                    // If something wrong - just do nothing
+                    // The dialog can't be shown, so the awaited task fails with the exception
+                    taskCompletionSource.TrySetException(e);
                 }
             });
 
@@ -210,9 +211,10 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                 {
                     alert.Show(ft, "dialog");
                 }
-                catch (Java.Lang.IllegalStateException)
+                catch (Java.Lang.IllegalStateException e)
                 {
-                    // If something wrong - just do nothing
+                    // The dialog can't be shown, so the awaited task fails with the exception
+                    taskCompletionSource.TrySetException(e);
                 }
             });
 

@@ -146,6 +146,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                         // because it exceeds long.MaxValue as a literal.
                         MediaDrm mediaDrm = new MediaDrm(new UUID(scheme, unchecked((long)schemeLow)));
                         widevineSecurityLevel = mediaDrm.GetPropertyString("securityLevel");
+                        mediaDrm.Release();
                     }
                     catch (System.Exception)
                     {
@@ -187,8 +188,8 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             get
             {
                 ActivityManager.MemoryInfo mi = null;
-                // Needs a current activity. If it is null, this line throws.
-                var activityManager = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.GetSystemService(Context.ActivityService) as ActivityManager;
+                // Without a current activity there is no ActivityManager either.
+                var activityManager = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity?.GetSystemService(Context.ActivityService) as ActivityManager;
                 if (activityManager != null)
                 {
                     mi = new ActivityManager.MemoryInfo();

@@ -18,6 +18,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
     {
         private bool disposed;
         private bool isGlobalListenerAdded;
+        private View observedView;
         /// <summary>
         /// Tracks the last reported state so that Shown and Hidden each fire once per transition.
         /// </summary>
@@ -89,9 +90,10 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                 return;
             }
 
-            // Subscribes on whichever activity is current. If the activity changes, the later
-            // removal targets the new activity's observer.
-            CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView.ViewTreeObserver.GlobalLayout += ViewTreeObserver_GlobalLayout;
+            // Subscribes on whichever activity is current. The later removal targets the same
+            // view, even if the activity has changed since.
+            observedView = CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView;
+            observedView.ViewTreeObserver.GlobalLayout += ViewTreeObserver_GlobalLayout;
             isGlobalListenerAdded = true;
         }
 
@@ -102,7 +104,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                 return;
             }
 
-            CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView.ViewTreeObserver.GlobalLayout -= ViewTreeObserver_GlobalLayout;
+            observedView.ViewTreeObserver.GlobalLayout -= ViewTreeObserver_GlobalLayout;
             isGlobalListenerAdded = false;
         }
 

@@ -41,6 +41,10 @@ namespace Dordenor.Sdk.Lib.Droid.Tests
             confirm = service.DisplayAlertAsync("Delete", "Sure?", "OK", "Cancel");
             Device.ShownDialog(activity).Cancel();
             Assert.False(await confirm);
+
+            activity.FragmentManager.IsStateSaved = true;
+            confirm = service.DisplayAlertAsync("Delete", "Sure?", "OK", "Cancel");
+            await Assert.ThrowsAsync<Java.Lang.IllegalStateException>(() => confirm.WaitAsync(TimeSpan.FromSeconds(5)));
         }
 
         [Fact]

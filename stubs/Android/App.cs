@@ -43,6 +43,9 @@ namespace Android.App
 
         internal FragmentManager(Activity activity) => Activity = activity;
 
+        /// <summary>Stand-in setting: true once the activity has saved its state.</summary>
+        public bool IsStateSaved { get; set; }
+
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
         public Fragment FindFragmentByTag(string tag) => Fragments.GetValueOrDefault(tag);
@@ -72,9 +75,11 @@ namespace Android.App
 
         public Dialog Dialog { get; private set; }
 
-        /// <summary>Adds the fragment under the tag, then creates and shows its dialog.</summary>
+        /// <summary>Adds the fragment under the tag, then creates and shows its dialog; throws once the state is saved.</summary>
         public void Show(FragmentTransaction transaction, string tag)
         {
+            if (transaction.Manager.IsStateSaved)
+                throw new Java.Lang.IllegalStateException();
             (this.transaction, this.tag) = (transaction, tag);
             transaction.Manager.Fragments[tag] = this;
             Activity = transaction.Manager.Activity;

@@ -93,6 +93,10 @@ namespace Android.Media
         public string GetPropertyString(string propertyName) => Properties.GetValueOrDefault(propertyName, "");
 
         public void SetPropertyString(string propertyName, string value) => Properties[propertyName] = value;
+
+        public void Release()
+        {
+        }
     }
 
     public class UnsupportedSchemeException : Java.Lang.Exception
