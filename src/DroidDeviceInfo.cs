@@ -43,9 +43,9 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             Version = CrossDeviceInfo.Current.Version;
             VersionNumber = CrossDeviceInfo.Current.VersionNumber;
 
-            Root rooted = new Root();
+            Root root = new Root();
             // Root detection runs synchronously during Initialize, with all four checks enabled.
-            IsRooted = rooted.IsDeviceRooted(true, true, true, true, Application.Context);
+            IsRooted = root.IsDeviceRooted(true, true, true, true, Application.Context);
         }
 
         public string DeviceName { get; private set; }
@@ -136,15 +136,15 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             // next access, and the lookup is only attempted on API 18 and above.
             get
             {
-                if (string.IsNullOrWhiteSpace(widevineSecurityLevel) && (int)Build.VERSION.SdkInt >= 18)
+                if (string.IsNullOrWhiteSpace(widevineSecurityLevel) && Build.VERSION.SdkInt >= BuildVersionCodes.JellyBeanMr2)
                 {
                     try
                     {
-                        var scheme = -1301668207276963122L;
+                        var schemeHigh = -1301668207276963122L;
                         var schemeLow = 0xA3C827DCD51D21EDL;
                         // The UUID is built from the two long halves. The low half needs unchecked
                         // because it exceeds long.MaxValue as a literal.
-                        MediaDrm mediaDrm = new MediaDrm(new UUID(scheme, unchecked((long)schemeLow)));
+                        MediaDrm mediaDrm = new MediaDrm(new UUID(schemeHigh, unchecked((long)schemeLow)));
                         widevineSecurityLevel = mediaDrm.GetPropertyString("securityLevel");
                         mediaDrm.Release();
                     }

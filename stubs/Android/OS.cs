@@ -20,6 +20,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        JellyBeanMr2 = 18,
         Kitkat = 19,
         Lollipop = 21,
         P = 28
