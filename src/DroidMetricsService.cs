@@ -34,10 +34,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
 
                 display.GetSize(size);
 
-                var width = size.X;
-                var height = size.Y;
-
-                displaySize = new Point(width, height);
+                displaySize = new Point(size.X, size.Y);
             }
 
             return displaySize;
@@ -54,9 +51,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             using (Rect windowVisibleDisplayFrameRect = new Rect())
             {
                 currentActivity.Window.DecorView.GetWindowVisibleDisplayFrame(windowVisibleDisplayFrameRect);
-                var result = windowVisibleDisplayFrameRect.Top;
-
-                return result;
+                return windowVisibleDisplayFrameRect.Top;
             }
         }
 
@@ -65,10 +60,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
         /// </summary>
         public double GetStatusBarHeightInDp()
         {
-            var result = GetStatusBarHeightInPixels();
-            var densityDpi = Resources.System.DisplayMetrics.Density;
-
-            return result / densityDpi;
+            return GetStatusBarHeightInPixels() / Resources.System.DisplayMetrics.Density;
         }
     }
 }

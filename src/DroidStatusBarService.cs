@@ -17,10 +17,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
 
         public double GetStatusBarHeightInDIu()
         {
-            var result = GetStatusBarHeightInPixels();
-            var densityDpi = Resources.System.DisplayMetrics.Density;
-
-            return result / densityDpi;
+            return GetStatusBarHeightInPixels() / Resources.System.DisplayMetrics.Density;
         }
 
         /// <summary>
@@ -37,9 +34,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             using (Android.Graphics.Rect windowVisibleDisplayFrameRect = new Android.Graphics.Rect())
             {
                 currentActivity.Window.DecorView.GetWindowVisibleDisplayFrame(windowVisibleDisplayFrameRect);
-                var result = windowVisibleDisplayFrameRect.Top;
-
-                return result;
+                return windowVisibleDisplayFrameRect.Top;
             }
         }
 
