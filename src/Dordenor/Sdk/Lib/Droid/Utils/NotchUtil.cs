@@ -19,10 +19,10 @@ namespace Dordenor.Sdk.Lib.Droid.Utils
                 //反射执行hasNotchInScreen方法
                 ret = (bool)method.Invoke(cls);
             }
-            catch (Java.Lang.Exception e)
+            catch (Java.Lang.Exception)
             {
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -42,8 +42,8 @@ namespace Dordenor.Sdk.Lib.Droid.Utils
                 var method = cls.GetMethod("getNotchSize");
                 ret = (int[])method.Invoke(cls);
             }
-            catch (Java.Lang.Exception e) { }
-            catch (Exception e) { }
+            catch (Java.Lang.Exception) { }
+            catch (Exception) { }
 
             return ret;
         }
