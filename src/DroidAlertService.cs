@@ -146,11 +146,10 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
         /// </summary>
         public async Task<InputAlertResult> DisplayInputAlertAsync(string title, string message, string ok, string cancel, KeyboardType keyboardType, string inputPlaceholder)
         {
-            var inputAlertResult = false;
             var taskCompletionSource = new TaskCompletionSource<bool>();
             // The requested KeyboardType is translated into Android InputTypes before the edit
             // text is configured.
-            InputTypes letterInputType = DroidKeyboardHelper.GetKeyboardInfo(keyboardType);
+            InputTypes inputType = DroidKeyboardHelper.GetKeyboardInfo(keyboardType);
 
             FrameLayout layout = new FrameLayout(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity);
 
@@ -173,7 +172,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
             editText.LayoutParameters = llParams;
             editText.Focusable = true;
             editText.FocusableInTouchMode = true;
-            editText.InputType = letterInputType;
+            editText.InputType = inputType;
 
             layout.AddView(textInputLayout);
 
@@ -200,7 +199,7 @@ namespace Dordenor.Sdk.Lib.Droid.Services.Implementations
                 TextInputLayout = textInputLayout,
                 InputAlertResult = new InputAlertResult
                 {
-                    IsOk = inputAlertResult,
+                    IsOk = false,
                     InputValue = editText.Text
                 }
             };
